@@ -49,6 +49,7 @@ public class GameControl : MonoBehaviour
 
         //Starts unlocked hooks list, always starts with default hook
         UnlockedHooks = new List<HookObject>();
+        UnlockedHooksNames = new List<string>();
         UnlockedHooks.Add(ArrayOfHooks[0]);
         UnlockedHooksNames.Add(ArrayOfHooks[0].hookName);
 
