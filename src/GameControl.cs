@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 
@@ -84,7 +85,8 @@ public class GameControl : MonoBehaviour
     public void Save()
     {
         BinaryFormatter bf = new BinaryFormatter();
-        FileStream file = File.Create(dataPath);
+        //Writes a temporary file first so a failed save leaves the last one whole
+        FileStream file = File.Create(dataPath + ".tmp");
         //Store all data that needs to be saved
         PlayerData data = new PlayerData();
         data.UnlockedHooks = this.UnlockedHooks;
@@ -96,8 +98,15 @@ public class GameControl : MonoBehaviour
         data.DSHighScore = this.DSHighScore;
         data.EquippedHook = this.EquipedHook;
         //Serialize binary file
-        bf.Serialize(file, data);
-        file.Close();
+        try
+        {
+            bf.Serialize(file, data);
+        }
+        finally
+        {
+            file.Close();
+        }
+        File.Move(dataPath + ".tmp", dataPath, true);
         Debug.Log("Game Saved!");
     }
 
@@ -109,7 +118,20 @@ public class GameControl : MonoBehaviour
             BinaryFormatter bf = new BinaryFormatter();
             FileStream file = File.Open(dataPath, FileMode.Open);
             PlayerData data = new PlayerData();
-            data = (PlayerData)bf.Deserialize(file);
+            try
+            {
+                data = (PlayerData)bf.Deserialize(file);
+            }
+            //A corrupt or incompatible save file is left for the defaults
+            catch (SerializationException)
+            {
+                Debug.Log("Save file could not be loaded");
+                return;
+            }
+            finally
+            {
+                file.Close();
+            }
             //Perform all data retrival
             this.UnlockedHooks = data.UnlockedHooks;
             this.UnlockedHooksNames = data.UnlockedHooksNames;
@@ -119,7 +141,6 @@ public class GameControl : MonoBehaviour
             this.TunaCans = data.TunaCans;
             this.DSHighScore = data.DSHighScore;
             this.EquipedHook = data.EquippedHook;
-            file.Close();
         }
     }
 

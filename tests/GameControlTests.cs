@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.Serialization;
 using UnityEngine;
 using Xunit;
 
@@ -60,6 +61,14 @@ public class GameControlTests : IDisposable
         Assert.Equal(new[] { defaultHook }, control.UnlockedHooksNames);
         Assert.Same(control.UnlockedHooks[0], control.EquipedHook);
         Assert.Equal(new[] { 1 }, control.UnlockedLevels);
+
+        //An unreadable save file leaves the defaults and is saved over
+        File.WriteAllText(Application.persistentDataPath + "/BunchOfTuna.dat", "not a save");
+        GameControl.control = null;
+        GameControl next = Create("Awake", "Start");
+        Assert.Equal(new[] { 1 }, next.UnlockedLevels);
+        next.SetHighScore(5);
+        Assert.Equal(5, Create("Awake", "Start").HighScore);
     }
 
     [Fact]
@@ -72,6 +81,8 @@ public class GameControlTests : IDisposable
         control.SetDSHighScore(13);
         control.SetEquippedHook(hook);
         control.gameObject.SendMessage("OnApplicationQuit");
+        //A save that fails keeps the last one
+        Assert.Throws<SerializationException>(() => control.SetEquippedHook(new UnsavableHook()));
 
         GameControl.control = null;
         GameControl next = Create("Awake", "Start");
@@ -108,5 +119,10 @@ public class GameControlTests : IDisposable
             "Social.ReportProgress ACHIEVEMENT_ID_TUNA_500 100",
             "Social.ReportProgress ACHIEVEMENT_ID_TUNA_1000 0",
         }, LogLines("Social.ReportProgress"));
+    }
+
+    //Not marked serializable, so saving it fails
+    class UnsavableHook : HookObject
+    {
     }
 }
