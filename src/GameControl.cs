@@ -117,7 +117,7 @@ public class GameControl : MonoBehaviour
         {
             BinaryFormatter bf = new BinaryFormatter();
             FileStream file = File.Open(dataPath, FileMode.Open);
-            PlayerData data = new PlayerData();
+            PlayerData data;
             try
             {
                 data = (PlayerData)bf.Deserialize(file);
